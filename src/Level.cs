@@ -206,7 +206,7 @@ public class Level : MonoBehaviour {
 		});
 	}
 
-	void dismissContinue(genericCallback callback) {
+	void dismissContinue(GameDirector.genericCallback callback) {
 		iTween.MoveTo(_continue, iTween.Hash("y", -10F, "time", .4F, "easeType", iTween.EaseType.easeInSine));
 		StartCoroutine(_director.wait(0.7f, () => {
 			_continue.SetActive(false);
