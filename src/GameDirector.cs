@@ -259,6 +259,7 @@ public class GameDirector : MonoBehaviour {
             if (gobj != null) gobj.transform.FindChild(ld.coinsName).gameObject.SetActive(true);
         }
 
+        _playerTouchControls = FindObjectOfType<PlayerTouchControlManager>();
         //initialize SoundFX
         soundFX = (Instantiate(Resources.Load("SoundFX")) as GameObject).GetComponent<SoundFX>();
         playBackgroundMusic(false);
