@@ -17,7 +17,7 @@ public static class Scenes {
 		SceneManager.scenes["Home"] = home;
 		SceneManager.scenes["Loading"] = () => text("loading", null, "loading...");
 		for (int n = 1; n <= levelNames.Length; n++) {
-			SceneManager.scenes["Level" + n] = level;
+			SceneManager.scenes["Level" + n] = levelLayout;
 		}
 		SceneManager.scenes["LevelUnlocked"] = levelUnlocked;
 		SceneManager.scenes["RemoveAds"] = removeAds;
@@ -110,7 +110,7 @@ public static class Scenes {
 
 	// One layout for every level: a start section and a section that loops, with a hole under a
 	// GapBlock, coins and a start trigger; the camera follows the player and carries the jump button.
-	static void level() {
+	static void levelLayout() {
 		music("level music");
 		GameObject camera = make("camera");
 		camera.transform.position = new Vector3(0, 1.96f, -10);

@@ -21,6 +21,14 @@ public class JobTests : GameTest {
 		get { return find("camera").transform.position; }
 	}
 
+	// A scene fades out in 1 s, then Loading stays for 30 frames.
+	static void loadsThroughLoading(string scene) {
+		run("wait 1.1");
+		Assert.Equal("Loading", SceneManager.current);
+		run("wait 1");
+		Assert.Equal(scene, SceneManager.current);
+	}
+
 	static void makeAdDue() {
 		typeof(GameDirector).GetField("_adLastShownTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(GameDirector.director, System.DateTime.Now.AddMinutes(-4));
 	}
@@ -57,10 +65,8 @@ public class JobTests : GameTest {
 		Assert.False(child("guavate", "message").activeSelf);
 		Assert.Equal("Home", SceneManager.current);
 
-		run("click elmorro", "click play", "wait 1.1");
-		Assert.Equal("Loading", SceneManager.current);
-		run("wait 1");
-		Assert.Equal("Level1", SceneManager.current);
+		run("click elmorro", "click play");
+		loadsThroughLoading("Level1");
 	}
 
 	[Fact]
@@ -247,10 +253,9 @@ public class JobTests : GameTest {
 	public void ReplayReloadsTheLevelAndExitGoesHomeAfterAnAdWhenOneIsDue() {
 		save(new LevelData { level = 0, cleared = true });
 		startRun();
-		run("wait 20", "click replay", "wait 1.1");
-		Assert.Equal("Loading", SceneManager.current);
-		run("wait 1", "tap jumpButton", "wait 20");
-		Assert.Equal("Level1", SceneManager.current);
+		run("wait 20", "click replay");
+		loadsThroughLoading("Level1");
+		run("tap jumpButton", "wait 20");
 		Assert.DoesNotContain("[ad]", output.ToString());
 
 		makeAdDue();
@@ -282,10 +287,8 @@ public class JobTests : GameTest {
 		run("wait 0.1");
 		Assert.True(child("levels", "level3").activeSelf);
 		Assert.True(child("coins", "PASTELES").activeSelf);
-		run("click play", "wait 1.1");
-		Assert.Equal("Loading", SceneManager.current);
-		run("wait 1");
-		Assert.Equal("Level3", SceneManager.current);
+		run("click play");
+		loadsThroughLoading("Level3");
 	}
 
 	[Fact]
