@@ -301,7 +301,8 @@ namespace UnityEngine {
 			}
 		}
 
-		// Destroys every object, kept ones too, and sets time back; the tests start from here.
+		// Destroys every object, kept ones too, drops the coroutines and sets the time scale back to 1;
+		// the tests start from here.
 		public static void Reset() {
 			foreach (GameObject go in GameObject.scene.ToList()) {
 				Object.Destroy(go);
