@@ -260,8 +260,8 @@ public class GameDirector : MonoBehaviour {
         }
 
         _playerTouchControls = FindObjectOfType<PlayerTouchControlManager>();
-        //initialize SoundFX
-        soundFX = (Instantiate(Resources.Load("SoundFX")) as GameObject).GetComponent<SoundFX>();
+        //initialize SoundFX, unless the director's getter already has
+        if (soundFX == null) soundFX = (Instantiate(Resources.Load("SoundFX")) as GameObject).GetComponent<SoundFX>();
         playBackgroundMusic(false);
     }
 
@@ -466,11 +466,7 @@ public class GameDirector : MonoBehaviour {
 
     internal void gotoSplash()
     {
-        fadeSceneOut();
-        StartCoroutine(wait(1.0f,()=>
-        {
-            LevelManager.Load("Splash");
-        }));
+        loadSplash();
     }
 
     public void unlockAll()
@@ -546,13 +542,13 @@ public class GameDirector : MonoBehaviour {
         // by about 0.033.
         float step = 1.0f / timer;
 
-        while (i <= maxVol)
+        while (i <= 1.0f)
         {
             i += step * Time.deltaTime;
             if (audioSource != null)
             {
                 audioSource.volume = Mathf.Lerp(start, end, i);
-                yield return new WaitForSeconds(step*Time.deltaTime);
+                yield return null;
             }
             else
             {

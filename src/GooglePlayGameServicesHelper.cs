@@ -63,7 +63,7 @@ public class GooglePlayGameServicesHelper : GameServicesHelperInterface
                     leaderboardId = "YOUR_LEADERBOARD_ID_3";
                 break;
                 case 3 :
-                    leaderboardId = "YOUR_LEADERBOARD_ID_1";
+                    leaderboardId = "YOUR_LEADERBOARD_ID_4";
                 break;
             }
             PlayGamesPlatform.Instance.ReportScore(myScore, leaderboardId, (success) =>

@@ -20,6 +20,7 @@ public class ShareHelper : MonoBehaviour {
 		screenImage.Apply();
 
 		byte[] imageBytes = screenImage.EncodeToPNG();
+		Destroy(screenImage);
 
 		Directory.CreateDirectory(Application.persistentDataPath + "/GameOverScreenShot");
 		

@@ -59,8 +59,10 @@ namespace UnityEngine {
 				c.gameObject.components.Remove(c);
 				return;
 			}
-			GameObject go = (GameObject)obj;
-			go.destroyed = true;
+			obj.destroyed = true;
+			if (!(obj is GameObject go)) {
+				return;
+			}
 			GameObject.scene.Remove(go);
 			foreach (Component part in go.components) {
 				part.destroyed = true;

@@ -215,22 +215,25 @@ public class JobTests : GameTest {
 		Assert.Equal(offered, Level._instance.canContinue);
 	}
 
-	[Fact]
-	public void LevelEndKeepsTheBestScoreAndPostsOnlyANewBest() {
+	// Each level posts to its own board.
+	[Theory]
+	[InlineData("elmorro", 0, "YOUR_LEADERBOARD_ID_1")]
+	[InlineData("laguancha", 3, "YOUR_LEADERBOARD_ID_4")]
+	public void LevelEndKeepsTheBestScoreAndPostsOnlyANewBest(string toggle, int level, string board) {
 		Application.platform = RuntimePlatform.Android;
-		save(new LevelData { level = 0, cleared = true });
-		startRun("elmorro", 3);
+		save(Enumerable.Range(0, level + 1).Select(l => new LevelData { level = l, cleared = true }).ToArray());
+		startRun(toggle, 3);
 		run("wait 20");
 		Assert.Equal("3", text("score"));
 		Assert.Equal("3", text("best"));
 		Assert.True(child("levelEnd", "none").activeSelf);
-		Assert.Equal(3, GameData.loadGameData().getLevel(0).score);
-		Assert.Contains("[play games] score 3 on YOUR_LEADERBOARD_ID_1", output.ToString());
+		Assert.Equal(3, GameData.loadGameData().getLevel(level).score);
+		Assert.Contains("[play games] score 3 on " + board, output.ToString());
 
 		run("click replay", "wait 3", "tap jumpButton", "wait 20");
 		Assert.Equal("0", text("score"));
 		Assert.Equal("3", text("best"));
-		Assert.Equal(3, GameData.loadGameData().getLevel(0).score);
+		Assert.Equal(3, GameData.loadGameData().getLevel(level).score);
 		Assert.DoesNotContain("score 0 on", output.ToString());
 	}
 
