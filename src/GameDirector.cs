@@ -27,7 +27,7 @@ public class GameDirector : MonoBehaviour {
     private float fadeTime = 0.5f;
     public List<LevelDefinition> _levelDefinitions;
     public PlayerController _player;
-    public GameServicesHelperInterface _gameCenterHelper;
+    public GameServicesHelperInterface _gameServicesHelper;
     private GameObject _pauseMenu;
     private PlayerTouchControlManager _playerTouchControls;
     private bool _isGamePaused = false;
@@ -156,16 +156,16 @@ public class GameDirector : MonoBehaviour {
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             //iOS
-            _gameCenterHelper = new GameCenterHelper();
+            _gameServicesHelper = new GameCenterHelper();
         }else if(Application.platform == RuntimePlatform.Android)
         {
             //Android
-            _gameCenterHelper = new GooglePlayGameServicesHelper();
+            _gameServicesHelper = new GooglePlayGameServicesHelper();
         }
 
-        if (_gameCenterHelper != null)
+        if (_gameServicesHelper != null)
         {
-            _gameCenterHelper.authenticateUser();
+            _gameServicesHelper.authenticateUser();
         }
 
     }
@@ -321,10 +321,10 @@ public class GameDirector : MonoBehaviour {
         {
             highscore = score;
             ld.score = highscore;
-            if (_gameCenterHelper != null)
+            if (_gameServicesHelper != null)
             {
                 // Leaderboards are indexed by the zero-based level.
-                _gameCenterHelper.postScoreOnLeaderBoard(highscore, _currentLevelIndex - 1);
+                _gameServicesHelper.postScoreOnLeaderBoard(highscore, _currentLevelIndex - 1);
             }
         }
         if (!ld.cleared && _levelCoinsCleared)

@@ -164,9 +164,9 @@ public class Home : MonoBehaviour {
 
     public void showLeaderboard()
     {
-        if (_director._gameCenterHelper != null)
+        if (_director._gameServicesHelper != null)
         {
-            _director._gameCenterHelper.showLeaderboard();
+            _director._gameServicesHelper.showLeaderboard();
         }
     }
 
