@@ -475,7 +475,7 @@ public class GameDirector : MonoBehaviour {
     }
 
     /// <summary>
-    /// Plaies the background music.
+    /// Plays the background music.
     /// </summary>
     public void playBackgroundMusic(bool fadeIn)
     {

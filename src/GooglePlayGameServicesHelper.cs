@@ -34,7 +34,7 @@ public class GooglePlayGameServicesHelper : GameServicesHelperInterface
     {
         // With silent set to false the sign-in UI may appear. The result is ignored, so each call
         // checks authentication itself.
-        PlayGamesPlatform.Instance.Authenticate((sucess) =>
+        PlayGamesPlatform.Instance.Authenticate((success) =>
         {
         }, false);
     }
@@ -92,9 +92,9 @@ public class GooglePlayGameServicesHelper : GameServicesHelperInterface
         {
             Debug.Log("Cannot show leaderboard: not authenticated");
             // Retries only after sign-in succeeds, so a failed sign-in ends here without looping.
-            PlayGamesPlatform.Instance.Authenticate((sucess) =>
+            PlayGamesPlatform.Instance.Authenticate((success) =>
             {
-                if (sucess) showLeaderboard();
+                if (success) showLeaderboard();
             }, false);
         }
     }
