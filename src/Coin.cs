@@ -11,8 +11,8 @@ public class Coin : MonoBehaviour {
 
 	void Start () {
 		_director = GameDirector.director;
-        _points = base.transform.FindChild("points").gameObject;
-        _coin = base.transform.FindChild("coin").gameObject;
+        _points = transform.FindChild("points").gameObject;
+        _coin = transform.FindChild("coin").gameObject;
 		_orgPointsPos = _points.transform.position;
 	}
 	
@@ -40,7 +40,7 @@ public class Coin : MonoBehaviour {
 			// Points rise 0.5 over 0.1s, then fade out over 0.5s; completion calls resetCoin on
 			// this object.
 			iTween.MoveBy (_points, iTween.Hash ("y", 0.5f, "time", 0.1f));
-			iTween.FadeTo (_points, iTween.Hash ("alpha", 0, "delay", 0.1f, "time", 0.5, "oncomplete", "resetCoin", "oncompletetarget", base.gameObject));
+			iTween.FadeTo (_points, iTween.Hash ("alpha", 0, "delay", 0.1f, "time", 0.5, "oncomplete", "resetCoin", "oncompletetarget", gameObject));
         }
     }
 

@@ -185,11 +185,11 @@ public class GameDirector : MonoBehaviour {
             // Cancelling first makes each launch replace the reminders instead of stacking them.
             // Five reminders fire at 1, 3, 7, 14 and 30 days.
             NotificationManager.CancelAll();
-            NotificationManager.SendWithAppIcon(System.TimeSpan.FromHours(24.0), "Dale Coquí", Refranes.getRefran(), new Color(0f, 0.6f, 1f), NotificationIcon.Message, false);
-            NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(3.0), "Dale Coquí", Refranes.getRefran(), new Color(0f, 0.6f, 1f), NotificationIcon.Message, false);
-            NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(7.0), "Dale Coquí", Refranes.getRefran(), new Color(0f, 0.6f, 1f), NotificationIcon.Message, false);
-            NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(14.0), "Dale Coquí", Refranes.getRefran(), new Color(0f, 0.6f, 1f), NotificationIcon.Message, false);
-            NotificationManager.SendWithAppIcon(System.TimeSpan.FromDays(30.0), "Dale Coquí", Refranes.getRefran(), new Color(0f, 0.6f, 1f), NotificationIcon.Message, false);
+            NotificationManager.SendWithAppIcon(TimeSpan.FromHours(24.0), "Dale Coquí", Refranes.getRefran(), new Color(0f, 0.6f, 1f), NotificationIcon.Message, false);
+            NotificationManager.SendWithAppIcon(TimeSpan.FromDays(3.0), "Dale Coquí", Refranes.getRefran(), new Color(0f, 0.6f, 1f), NotificationIcon.Message, false);
+            NotificationManager.SendWithAppIcon(TimeSpan.FromDays(7.0), "Dale Coquí", Refranes.getRefran(), new Color(0f, 0.6f, 1f), NotificationIcon.Message, false);
+            NotificationManager.SendWithAppIcon(TimeSpan.FromDays(14.0), "Dale Coquí", Refranes.getRefran(), new Color(0f, 0.6f, 1f), NotificationIcon.Message, false);
+            NotificationManager.SendWithAppIcon(TimeSpan.FromDays(30.0), "Dale Coquí", Refranes.getRefran(), new Color(0f, 0.6f, 1f), NotificationIcon.Message, false);
         }
     }
 

@@ -39,6 +39,6 @@ public static class Refranes {
 	};
 	
 	public static string getRefran() {
-		return Refranes._refranes[Refranes._rnd.Next(Refranes._refranes.Length)]; 
+		return _refranes[_rnd.Next(_refranes.Length)]; 
 	}
 }
