@@ -243,7 +243,7 @@ public class GameDirector : MonoBehaviour {
             _coinCount._coins = level.coins;
             _coinCount._totalCoins = ld.coinsTotal;
             // A level counts as cleared only after this event fires for collecting all coins.
-            _coinCount.CoinsCollected += new CoinCount.coinsCollected(() => _levelCoinsCleared = true);
+            _coinCount.CoinsCollected += () => _levelCoinsCleared = true;
         }
         else
         {
@@ -314,9 +314,8 @@ public class GameDirector : MonoBehaviour {
         _player.disable();
         stopBackgroundMusic();
         int score = Level._instance._score;
-        int highscore = 0;
         LevelData ld = _gameData.getLevel(_currentLevelIndex - 1);
-        highscore = ld.score;
+        int highscore = ld.score;
         if (score > highscore)
         {
             highscore = score;

@@ -102,7 +102,7 @@ public class Level : MonoBehaviour {
 	public void showLevelEnd(string best) {
 		_levelEnd.SetActive(true);
 		_levelEnd.transform.FindChild("score").gameObject.GetComponent<Text>().text = _score.ToString();
-		_levelEnd.transform.FindChild("best").gameObject.GetComponent<Text>().text = best.ToString();
+		_levelEnd.transform.FindChild("best").gameObject.GetComponent<Text>().text = best;
 
 		_scoreText.gameObject.SetActive(false);
 
